@@ -15,7 +15,7 @@ namespace SonoffPowerManager
             {
                 try
                 {
-                    Task<string> p =  Power(args[0],args[1],args[2]);
+                    Console.WriteLine(Power(args[0],args[1],args[2]).GetAwaiter().GetResult());
                 }
                 catch (Exception ex)
                 {
@@ -23,9 +23,6 @@ namespace SonoffPowerManager
                 }
               
             }
-            // Power's task is never awaited, so this sleep is what gives the request up to one
-            // second to be sent before the process exits.
-            Thread.Sleep(1000);
 
         }
         public static async Task<String> Power(string deviceid,string ipport,string onoff)
